@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class GameOverWindow : MonoBehaviour {
+
+  public void open () {
+    gameObject.SetActive (true);
+  }
+}
