@@ -36,7 +36,8 @@ public static class Scenes {
     return text;
   }
 
-  // Window buttons stand at z -2, in front of their window's cover at -1 and of the board at 0.
+  // Window buttons stand at z -2, in front of their window's cover at -1 and of the board at 0, and
+  // below the board's middle, where a swipe starts.
   static TextMesh Button (ButtonType type, GameObject parent, float x, float y, float z = -2, float w = 4, float h = 1) {
     TextMesh text = Text (type.ToString (), parent, x, y, z, w, h);
     text.gameObject.AddComponent<BoxCollider> ();
@@ -142,12 +143,12 @@ public static class Scenes {
 
     GameObject cover = Cover ("pauseLock");
     gc.pauseLock = cover.AddComponent<PauseLock> ();
-    loc.TabToStart = Button (ButtonType.start, cover, 0, 0, -2, 6, 2);
+    loc.TabToStart = Button (ButtonType.start, cover, 0, -1.5f, -2, 6, 1);
     gc.pauseLock.startButton = loc.TabToStart.gameObject;
     gc.pauseLock.pauseWindow = Make ("pauseWindow", cover, 0, 0);
-    loc.ContinueWind = Button (ButtonType.cont, gc.pauseLock.pauseWindow, 0, 1.5f);
-    loc.RestartWind = Button (ButtonType.restart, gc.pauseLock.pauseWindow, 0, 0);
-    loc.ExitWind = Button (ButtonType.exit, gc.pauseLock.pauseWindow, 0, -1.5f);
+    loc.ContinueWind = Button (ButtonType.cont, gc.pauseLock.pauseWindow, 0, -1);
+    loc.RestartWind = Button (ButtonType.restart, gc.pauseLock.pauseWindow, 0, -2.2f);
+    loc.ExitWind = Button (ButtonType.exit, gc.pauseLock.pauseWindow, 0, -3.4f);
 
     cover = Cover ("endGameWindow");
     gc.endGameWindow = cover.AddComponent<EndGameWindow> ();
@@ -155,15 +156,15 @@ public static class Scenes {
     gc.endGameWindow.timeText = Text ("time", cover, 0, 2, -2);
     gc.endGameWindow.RateBar = Icon ("rateBar", cover, 0, 1, -2, 0, 0.3f).AddComponent<ProgressBar> ();
     gc.endGameWindow.newHighScore = Icon ("newHighScore", cover, 0, 0, -2);
-    loc.egNext = Button (ButtonType.next, cover, 0, -1.5f);
-    loc.egExit = Button (ButtonType.exit, cover, 0, -3);
+    loc.egNext = Button (ButtonType.next, cover, 0, -1);
+    loc.egExit = Button (ButtonType.exit, cover, 0, -2.2f);
     cover.SetActive (false);
 
     cover = Cover ("gameOverWindow");
     gc.gameOverWindow = cover.AddComponent<GameOverWindow> ();
     loc.OutOfTime = Text ("outOfTime", cover, 0, 2, -2);
-    loc.Restart = Button (ButtonType.restart, cover, 0, 0);
-    loc.Exit = Button (ButtonType.exit, cover, 0, -1.5f);
+    loc.Restart = Button (ButtonType.restart, cover, 0, -1);
+    loc.Exit = Button (ButtonType.exit, cover, 0, -2.2f);
     cover.SetActive (false);
   }
 }
