@@ -88,7 +88,7 @@ public class GameController : MonoBehaviour {
 
   public void onGameOver () {
     buttonPause.SetActive (false);
-    // In Update, inPause only blocks the Escape shortcut; touch input is still processed.
+    // In Update, inPause blocks the Escape shortcut and touch input.
     inPause = true;
     gameOverWindow.open ();
   }
@@ -286,6 +286,10 @@ public class GameController : MonoBehaviour {
           onButton(ButtonType.pause);
         }
       }
+      // Touches reach the board only while the round runs.
+      if (inPause) {
+        return;
+      }
       // One-finger results move the held tile; two-finger results shift the whole board.
       switch (inputController.tickProc()) {
       case TouchStateReturn.oneDown:
@@ -299,6 +303,9 @@ public class GameController : MonoBehaviour {
         break;
       case TouchStateReturn.oneRight:
         moveCrystal (activeTile, moveType.right);
+        break;
+      case TouchStateReturn.twoUp:
+        shiftPlayField (moveType.up);
         break;
       case TouchStateReturn.twoDown:
         shiftPlayField (moveType.down);

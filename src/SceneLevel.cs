@@ -35,9 +35,8 @@ public class SceneLevel : MonoBehaviour {
 		{
 			dt = 0;
 			
-			// The upper bound is exclusive, so only cases 0 to 2 are ever chosen and case 3 never
-			// runs.
-			int res = Random.Range(0,3);
+			// The upper bound is exclusive, so 0 to 3 are picked and some cycles stay still.
+			int res = Random.Range(0,4);
 			
 			switch(res)
 			{

@@ -14,7 +14,7 @@ public class avFilter {
 
   public Vector3 step (Vector3 input) {
     rezult = K * input + (1 - K) * rezult;
-    return input;
+    return rezult;
   }
 
   public void reset() {
