@@ -35,7 +35,7 @@ public static class Host {
     return null;
   }
 
-  static Vector2 ToScreen (Vector3 world) {
+  public static Vector2 ToScreen (Vector3 world) {
     return Camera.main.WorldToScreenPoint (world);
   }
 
@@ -71,7 +71,7 @@ public static class Host {
     Frames (12);
   }
 
-  static float CellPixels (GameMatrix board) {
+  public static float CellPixels (GameMatrix board) {
     return board.collider.bounds.size.x / board.size * UnityEngine.Screen.height / (2 * Camera.main.orthographicSize);
   }
 
