@@ -61,7 +61,7 @@ public static class Host {
     return false;
   }
 
-  /// <summary>Fingers put down, moved over cells board cells in dir over several frames, then lifted.</summary>
+  /// <summary>Fingers put down, moved by step (in pixels) over several frames, held there, then lifted.</summary>
   static void Move (Vector2[] fingers, Vector2 step) {
     Frames (4, fingers);
     for (int i = 1; i <= 8; i++) {
@@ -72,10 +72,10 @@ public static class Host {
   }
 
   public static float CellPixels (GameMatrix board) {
-    return board.collider.bounds.size.x / board.size * UnityEngine.Screen.height / (2 * Camera.main.orthographicSize);
+    return board.collider.bounds.size.x / board.size * Screen.height / (2 * Camera.main.orthographicSize);
   }
 
-  /// <summary>One finger on the tile at the board cell, moved cells cells in dir.</summary>
+  /// <summary>One finger on the tile at the board cell, moved the given number of cells in dir.</summary>
   public static void Drag (int col, int row, string dir, float cells = 1.2f) {
     GameMatrix board = Find<GameMatrix> ();
     Vector2 d = Direction (dir);

@@ -60,6 +60,7 @@ public class SceneController : MonoBehaviour {
   }
 
   public void WriteStartParameters () {
+    PlayerPrefs.SetInt ("GameLevel", GameLevel);
     PlayerPrefs.SetInt ("playerRate", playerRate);
     PlayerPrefs.SetInt ("playerGameCount", playerGameCount);
     PlayerPrefs.SetInt ("SoundEnable", SoundEnable ? 1 : 0);
@@ -69,6 +70,7 @@ public class SceneController : MonoBehaviour {
   }
 
   void ReadStartParameters () {
+    GameLevel = PlayerPrefs.GetInt ("GameLevel", 0);
     playerRate = PlayerPrefs.GetInt ("playerRate", 0);
     playerGameCount = PlayerPrefs.GetInt ("playerGameCount", 0);
     SoundEnable = PlayerPrefs.GetInt ("SoundEnable", 1) == 1;

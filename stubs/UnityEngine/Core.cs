@@ -16,7 +16,7 @@ namespace UnityEngine {
       return aNull || bNull ? aNull && bNull : ReferenceEquals(a, b);
     }
     public static bool operator !=(Object a, Object b) { return !(a == b); }
-    public override bool Equals(object o) { return o is Object other && this == other; }
+    public override bool Equals(object o) { return ReferenceEquals(this, o); }
     public override int GetHashCode() { return base.GetHashCode(); }
 
     public static Object Instantiate(Object original) {
@@ -269,7 +269,8 @@ namespace UnityEngine {
       if (m != null) Send(b, () => m.Invoke(b, null));
     }
 
-    // As in Unity, an exception in a script is logged and the loop goes on.
+    // As in Unity, an exception in a script is logged and the loop goes on. False after an exception
+    // or when the call answers false (a coroutine that has ended).
     static bool Send(Behaviour b, Func<object> call) {
       try {
         return !(call() is bool result) || result;
