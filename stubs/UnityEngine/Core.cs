@@ -223,7 +223,7 @@ namespace UnityEngine {
       foreach (Behaviour b in fresh) Message(b, "Start");
       foreach (GameObject go in ActiveObjects()) {
         foreach (Component c in go.components.ToArray()) {
-          if (c is Behaviour b && b.started && go.activeInHierarchy && !go.destroyed) Message(b, "Update");
+          if (c is Behaviour b && b.started && go.activeInHierarchy) Message(b, "Update");
         }
       }
       coroutines = coroutines.FindAll(co => co.Tick());
