@@ -330,7 +330,8 @@ public class GameController : MonoBehaviour {
       }
       // Runs after the gesture is handled, so it picks up the tile now under the pointer.
       inputController.postUpdate();
-    } catch (System.Exception) {
+    } catch (System.Exception e) {
+      Debug.Log(e);
     }
   }
   
