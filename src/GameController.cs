@@ -277,7 +277,7 @@ public class GameController : MonoBehaviour {
   Vector3 mousePoint;
   Vector3 mouseShift;
   float mouseSens = 0.0256f;
-  float mouseShiftTrash = 0.8f;
+  float mouseShiftThreshold = 0.8f;
 
   void Update () {
     try {

@@ -14,11 +14,11 @@ public class InputController {
   Vector3 TouchPos;
   Vector3 TouchShift;
   Vector3 TouchShiftRaw;
-  avFilter inputFliter;
+  avFilter inputFilter;
 
   bool lockShift = false;
   public InputController() {
-    inputFliter = new avFilter (0.8f);
+    inputFilter = new avFilter (0.8f);
     sense = initTouchSense ();
   }
   
@@ -53,7 +53,7 @@ public class InputController {
     TouchShiftRaw.x += (Input.mousePosition.x - TouchPos.x)*sense.x;
     TouchShiftRaw.y += (Input.mousePosition.y - TouchPos.y)*sense.y;
     TouchShiftRaw.z += (Input.mousePosition.z - TouchPos.z)*sense.z;
-    TouchShift = inputFliter.step(TouchShiftRaw);
+    TouchShift = inputFilter.step(TouchShiftRaw);
     
     TouchPos = Input.mousePosition;
   }
@@ -77,7 +77,7 @@ public class InputController {
   /// A new touch count takes effect on the third consecutive frame it is seen, so brief flickers
   /// are ignored. Counts above 2 change nothing.
   /// </summary>
-  const int trashTouch = 2;
+  const int thresholdTouch = 2;
   void getTouchCount () {
     tc = Input.touchCount;
 
@@ -94,7 +94,7 @@ public class InputController {
 
     switch (tc) {
       case 0: 
-        if (tc0 < trashTouch) {
+        if (tc0 < thresholdTouch) {
           tc0++;
         } else {
           TouchCount = 0;
@@ -103,7 +103,7 @@ public class InputController {
         tc2 = 0;
       break;
       case 1: 
-        if (tc1 < trashTouch) {
+        if (tc1 < thresholdTouch) {
           tc1++;
         } else {
           TouchCount = 1;
@@ -112,7 +112,7 @@ public class InputController {
         tc2 = 0;
       break;
       case 2: 
-        if (tc2 < trashTouch) {
+        if (tc2 < thresholdTouch) {
           tc2++;
         } else {
           TouchCount = 2;
@@ -134,22 +134,22 @@ public class InputController {
   /// The horizontal axis wins on a diagonal drag. Only the threshold is subtracted, so a 1.3-tile
   /// drag with threshold 1 reports once and keeps 0.3 toward the next step.
   /// </summary>
-  TouchShiftState ShiftToState (float trashhold) {
+  TouchShiftState ShiftToState (float threshold) {
     TouchShiftState ret = TouchShiftState.empty;
-    if (Mathf.Abs(TouchShift.x) >= trashhold) {
+    if (Mathf.Abs(TouchShift.x) >= threshold) {
       if (TouchShift.x > 0) {
-        TouchShiftRaw.x -= trashhold;
+        TouchShiftRaw.x -= threshold;
         ret = TouchShiftState.right;
       } else {
-        TouchShiftRaw.x += trashhold;
+        TouchShiftRaw.x += threshold;
         ret = TouchShiftState.left;
       }
-    } else if (Mathf.Abs(TouchShift.y) >= trashhold) {
+    } else if (Mathf.Abs(TouchShift.y) >= threshold) {
       if (TouchShift.y > 0) {
-        TouchShiftRaw.y -= trashhold;
+        TouchShiftRaw.y -= threshold;
         ret = TouchShiftState.up;
       } else {
-        TouchShiftRaw.y += trashhold;
+        TouchShiftRaw.y += threshold;
         ret = TouchShiftState.down;
       }
     }
@@ -277,7 +277,7 @@ public class InputController {
         touchState = TouchState.two;
         TouchPos = Input.mousePosition;
         TouchShiftRaw = new Vector3(0, 0, 0);
-        inputFliter.reset();
+        inputFilter.reset();
         return TouchStateReturn.twoStart;
       } else {
         TouchStateReturn ret = twoTouchProc();
@@ -299,7 +299,7 @@ public class InputController {
           touchState = TouchState.one;
           TouchPos = Input.mousePosition;
           TouchShiftRaw = new Vector3 (0, 0, 0);
-          inputFliter.reset ();
+          inputFilter.reset ();
           return TouchStateReturn.oneStart;
         }
       } else {

@@ -5,19 +5,19 @@ using UnityEngine;
 /// </summary>
 public class avFilter {
   float K;
-  Vector3 rezult;
+  Vector3 result;
 
-  public avFilter (float strange) {
-    K = strange;
+  public avFilter (float weight) {
+    K = weight;
     reset();
   }
 
   public Vector3 step (Vector3 input) {
-    rezult = K * input + (1 - K) * rezult;
-    return rezult;
+    result = K * input + (1 - K) * result;
+    return result;
   }
 
   public void reset() {
-    rezult = new Vector3(0, 0, 0);
+    result = new Vector3(0, 0, 0);
   }
 }
