@@ -88,7 +88,7 @@ public static class Scenes {
     sound.AddComponent<AudioSource> ();
     SoundController sc = sound.AddComponent<SoundController> ();
     sc.TilesShift = new AudioClip { name = "TilesShift" };
-    sc.GameVin = new AudioClip { name = "GameVin" };
+    sc.GameWin = new AudioClip { name = "GameWin" };
     sc.TileOneOn = new AudioClip { name = "TileOneOn" };
     sc.ClearTileType = new AudioClip { name = "ClearTileType" };
     Icon ("background", null, 0, 0, 1, 7.2f, 12.8f).AddComponent<Background> ().curveMove = drift;

@@ -103,7 +103,7 @@ public class GameController : MonoBehaviour {
     bool showHighScore = false;
     int score = timeClock.GetScore ();
     inPause = true;
-    SoundController.Instance.SoundGameVin ();
+    SoundController.Instance.SoundGameWin ();
 
     gameTimer.StopTimer ();
 

@@ -7,7 +7,7 @@ public class SoundController : MonoBehaviour {
 
   private static SoundController instance;
   public AudioClip TilesShift;
-  public AudioClip GameVin;
+  public AudioClip GameWin;
   public AudioClip TileOneOn;
   public AudioClip ClearTileType;
 
@@ -29,8 +29,8 @@ public class SoundController : MonoBehaviour {
     play (TilesShift);
   }
 
-  public void SoundGameVin () {
-    play (GameVin);
+  public void SoundGameWin () {
+    play (GameWin);
   }
 
   public void SoundTileOneOn () {
