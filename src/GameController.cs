@@ -70,7 +70,7 @@ public class GameController : MonoBehaviour {
         break;
 
       case moveType.down:
-        gameMatrix.fail ();
+        gameMatrix.down ();
         timeClock.decCombo ();
         break;
 
@@ -136,7 +136,7 @@ public class GameController : MonoBehaviour {
   public void onButton (ButtonType type) {
     switch (type) {
       case ButtonType.fail:
-        gameMatrix.fail ();
+        gameMatrix.down ();
         break;
         
       case ButtonType.left:

@@ -35,8 +35,8 @@ public class GameMatrix : MonoBehaviour {
     shiftElements.up ();
   }
 
-  public void fail () {
-    shiftElements.fail ();
+  public void down () {
+    shiftElements.down ();
   }
 
   public void left () {

@@ -291,7 +291,7 @@ public class ShiftElements {
 	/// <summary>
 	/// Shifts the grid downward, toward higher y indices.
 	/// </summary>
-	public void fail()
+	public void down()
 	{
 		resetAll();
 		ShiftElementsDown();
