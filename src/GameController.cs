@@ -209,7 +209,7 @@ public class GameController : MonoBehaviour {
   /// <summary>
   /// A merge into a tile of count n scores n-1, e.g. count 3 gives 2. A count of 1 scores nothing.
   /// </summary>
-  public void onCat(Crystal tile) {
+  public void onConcat(Crystal tile) {
     if(tile.count>1) { 
       timeClock.AddScore(tile.count-1);
     }

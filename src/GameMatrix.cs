@@ -372,7 +372,7 @@ public class GameMatrix : MonoBehaviour {
       }
     } else {
       SoundController.Instance.SoundTileOneOn();
-      GameController.Instance.onCat (to);
+      GameController.Instance.onConcat (to);
       deleteTile(from);
     }
   }
