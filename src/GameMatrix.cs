@@ -364,7 +364,7 @@ public class GameMatrix : MonoBehaviour {
       deleteTile(to);
       deleteTile(from);
       GameController.Instance.onEndType(from.type, to.count);
-      if (deleteType(from.type)) {
+      if (allTypesCleared(from.type)) {
         SoundController.Instance.SoundClearTileType ();
         endGame();
       } else {
@@ -397,7 +397,7 @@ public class GameMatrix : MonoBehaviour {
   /// <summary>
   /// True only when every type count is zero, meaning the board is empty.
   /// </summary>
-  bool deleteType (int type) {
+  bool allTypesCleared (int type) {
     for (int t = 0; t < typesCount; t++) {
       if (typesPresent[t] != 0)
         return false;
