@@ -25,7 +25,7 @@ public class SceneController : MonoBehaviour {
   /// How far the rate has come from the last opened level's rate toward the next one's, 0 to 1,
   /// and 1 once every level is open.
   /// </summary>
-  public float playerRateinProc {
+  public float playerRateProgress {
     get {
       if (levelActive == levelRates.Length - 1) {
         return 1;

@@ -61,13 +61,13 @@ public class Rules {
     SceneController progress = SceneController.Instance;
     progress.newPlayerRate (99);
     Assert.Equal (0, progress.calcLevelActive ());
-    Assert.Equal (0.99f, progress.playerRateinProc, 3);
+    Assert.Equal (0.99f, progress.playerRateProgress, 3);
     progress.newPlayerRate (300);
     Assert.Equal (2, progress.calcLevelActive ());
-    Assert.Equal (0, progress.playerRateinProc);
+    Assert.Equal (0, progress.playerRateProgress);
     progress.newPlayerRate (600);
     Assert.Equal (3, progress.calcLevelActive ());
-    Assert.Equal (1, progress.playerRateinProc);
+    Assert.Equal (1, progress.playerRateProgress);
     progress.playerGameCount = 7;
     progress.SoundEnable = false;
     progress.WriteStartParameters ();
