@@ -111,7 +111,7 @@ public class GameController : MonoBehaviour {
     // from the old rate to the new one. Swapping this order makes both values equal.
     endGameWindow.RateBar.curProgressValue = SceneController.Instance.playerRateProgress;
     // The new rate is the old rate plus this level's score, e.g. 120 + 35 = 155.
-    SceneController.Instance.newPlayerRate((int)(SceneController.Instance.playerRate+score));
+    SceneController.Instance.newPlayerRate(SceneController.Instance.playerRate+score);
     endGameWindow.RateBar.progressValue = SceneController.Instance.playerRateProgress;
 
     SceneController.Instance.calcLevelActive();

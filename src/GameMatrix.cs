@@ -63,10 +63,7 @@ public class GameMatrix : MonoBehaviour {
   }
   
   int getNewType () {
-    int ret = 0;
-   
-    ret = Random.Range(0, typesCount);
-    return ret;
+    return Random.Range(0, typesCount);
   }
 
   /// <summary>

@@ -72,7 +72,7 @@ public class ShiftElements {
 	{
 		for(int i = ix; i < size; i++)
 		{
-			if((matrix[i, y] != null))
+			if(matrix[i, y] != null)
 			{
 				return i;
 			}
@@ -85,7 +85,7 @@ public class ShiftElements {
 	{
 		for(int i = ix; i >= 0; i--)
 		{
-			if((matrix[i, y] != null))
+			if(matrix[i, y] != null)
 			{
 				return i;
 			}
@@ -98,7 +98,7 @@ public class ShiftElements {
 	{
 		for(int i = iy; i >= 0; i--)
 		{
-			if((matrix[x, i] != null))
+			if(matrix[x, i] != null)
 			{
 				return i;
 			}
@@ -111,7 +111,7 @@ public class ShiftElements {
 	{
 		for(int i = iy; i < size; i++)
 		{
-			if((matrix[x, i] != null))
+			if(matrix[x, i] != null)
 			{
 				return i;
 			}
