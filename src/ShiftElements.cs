@@ -223,16 +223,16 @@ public class ShiftElements {
 		}
 	}
 	
-	void ShiftRowLeft(int x)
+	void ShiftRowLeft(int y)
 	{
-		while(ShiftRowLeftElements(x))
+		while(ShiftRowLeftElements(y))
 		{
 		}
 	}
 	
-	void ShiftRowRight(int x)
+	void ShiftRowRight(int y)
 	{
-		while(ShiftRowRightElements(x))
+		while(ShiftRowRightElements(y))
 		{
 		}
 	}
